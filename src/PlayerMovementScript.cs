@@ -93,7 +93,7 @@ public class PlayerMovementScript : MonoBehaviour
         inputActions.DefaultPlayerMovement.Sprint.canceled += ctx =>
         {
             //attempt to return to moving, use the collider trigger to force back into Rolling state 
-            if (currentPlayerState != enPlayerState.Cutscene)
+            if (currentPlayerState != enPlayerState.Cutscene && currentPlayerState != enPlayerState.Reset)
                 setPlayerState(enPlayerState.Moving);
         };
         inputActions.DefaultPlayerMovement.Jump.performed += ctx =>
