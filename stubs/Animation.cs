@@ -108,7 +108,7 @@ namespace UnityEngine.Playables
             if (state != PlayState.Playing)
                 return;
             time += Time.deltaTime;
-            while (state == PlayState.Playing && fired < signals.Count && signals[fired].time <= time)
+            while (fired < signals.Count && signals[fired].time <= time)
             {
                 var signal = signals[fired++];
                 signal.receiver.SendMessage(signal.method);
