@@ -112,6 +112,8 @@ public class PlayerMovementScript : MonoBehaviour
     private void OnDisable()
     {
         inputActions.DefaultPlayerMovement.Disable();
+        // OnEnable adds its handlers again, so fresh actions keep them from running twice.
+        inputActions = new PlayerInputActions();
     }
     void Start()
     {

@@ -32,8 +32,9 @@ public class Puzzle2Checker : MonoBehaviour
     {
         if(solved1 && solved2)
         {
-            // Every call after both flags are set replays the director.
             director.Play();
+            solved1 = false;
+            solved2 = false;
         }
     }
 
