@@ -326,7 +326,7 @@ public class PlayerMovementScript : MonoBehaviour
 
         Vector3 motion = Vector3.zero;
         // In Stuck, Cutscene and Reset the velocity is left as it is rather than zeroed.
-        if (((playerStateGate(true, true, false, false, false))))
+        if (playerStateGate(true, true, false, false, false))
         {
             // Get player movement direction based on keyboard inputs
             Vector3 direction = transform.right * moveInput.x + transform.forward * moveInput.y;
