@@ -35,7 +35,7 @@ public class PlayerMovementScript : MonoBehaviour
     private enPlayerState currentPlayerState = enPlayerState.Moving;
     public PlayerInputActions inputActions;
     private Vector2 moveInput;
-    private Vector2 lastMoveInput;
+    private Vector2 lastMoveDirection;
 
     private bool playerUnlockedRolling = false;
 
@@ -133,20 +133,20 @@ public class PlayerMovementScript : MonoBehaviour
         }
 
         // Determine push direction based on the last direction moved
-        if (lastMoveInput.x > 0)
+        if (lastMoveDirection.x > 0)
         {
             rightSphere.PushStone();
         }
-        else if (lastMoveInput.x < 0)
+        else if (lastMoveDirection.x < 0)
         {
             leftSphere.PushStone();
         }
 
-        if (lastMoveInput.y > 0)
+        if (lastMoveDirection.y > 0)
         {
             upSphere.PushStone();
         }
-        else if (lastMoveInput.y < 0)
+        else if (lastMoveDirection.y < 0)
         {
             downSphere.PushStone();
         }
@@ -342,7 +342,7 @@ public class PlayerMovementScript : MonoBehaviour
             {
                 // This stores the world x and z of the motion, not the raw input; tryPush reads
                 // only their signs.
-                lastMoveInput.x = motion.x; lastMoveInput.y = motion.z;
+                lastMoveDirection.x = motion.x; lastMoveDirection.y = motion.z;
             }
 
             // Apply the velocity to the rigidbody
